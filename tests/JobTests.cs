@@ -42,6 +42,13 @@ public class JobTests {
     }
 
     [Fact]
+    public void ContinueComesBackInTheHouseWhereTheGameWasSaved() {
+        using Game game = new Game();
+        string output = game.Play(NewGame + "enter HeinrichHouse\nclick Player UseItem\nclick Player Pause\nclick Player MainMenu\nclick MainMenu ContinueGame");
+        Assert.EndsWith("> click MainMenu ContinueGame\nscene: HeinrichHouse\n", output);
+    }
+
+    [Fact]
     public void CreditsOpenAndClose() {
         using Game game = new Game();
         string output = game.Play("click MainMenu Credits\nshow CreditImage");

@@ -45,5 +45,7 @@ public class WifeTests {
         Assert.Contains("PlayerText: Gretchen.. How could she trade her life for mine?", output);
         Assert.Contains(ending, output);
         Assert.EndsWith("scene: MainMenu\nsound: MainMenu 0\n", output);
+        output = game.Play("click MainMenu NewGame\nclick Player NewGameSetup\nenter Rich\nexit Rich\nwait 3");
+        Assert.DoesNotContain("Gretchen..", output);
     }
 }

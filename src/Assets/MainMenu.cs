@@ -100,7 +100,7 @@ public class MainMenu : MonoBehaviour {
 
         Load.transform.localScale = Vector3.one;
         GameObject.Find("DeadImage").transform.localScale = new Vector3(1, 1.01f, 1);
-        SceneManager.LoadScene("sandbox");
+        SceneManager.LoadScene(LoadScene);
     }
 
     /// <summary>

@@ -780,6 +780,7 @@ public class PlayerControl : MonoBehaviour {
 
 		yield return new WaitForSeconds (5);
 		yield return new WaitForSeconds (5);
+		GameControl.control.WifeLetterRead = false;
 		SceneManager.LoadScene ("MainMenu");
 	}
 
