@@ -166,36 +166,40 @@ public class JobTests {
     static readonly string[] Spelled = { "ENO", "OTW", "EEHRT", "FORU" };
 
     [Theory]
-    [InlineData(false, "PlayerText: I Found some flint. This should be useful to light a lantern.")]
-    [InlineData(true, "PlayerText: It appears that I may have broken the lock mechanism.")]
-    public void ButtonChestOpensWithTheCapitalsOfLetterButtonOrAfterTwentyPresses(bool cheat, string found) {
+    [InlineData(0, true)]
+    [InlineData(16, true)]
+    [InlineData(20, false)]
+    public void ButtonChestOpensWithTheCapitalsOfLetterButtonOrAfterTwentyPresses(int wrongPresses, bool pressCode) {
         using Game game = new Game();
         string letter = Letter(game.Play(NewGame + "enter ButtonHouse\nclick Player UseItem\nenter LetterButton\nclick Player UseItem"));
         int[] code = letter.Split("\n\n").Select(clue => System.Array.IndexOf(Spelled, string.Concat(clue.Where(char.IsUpper).OrderBy(c => c)))).ToArray();
-        IEnumerable<int> presses = cheat ? Enumerable.Repeat((code[0] + 1) % 4, 20) : code;
+        IEnumerable<int> presses = Enumerable.Repeat((code[0] + 1) % 4, wrongPresses).Concat(pressCode ? code : new int[0]);
         string output = game.Play("enter PassCodeTwoChest\nclick Player UseItem\n"
             + string.Concat(presses.Select(b => $"enter {Buttons[b]}\nclick Player UseItem\n")) + "enter PassCodeTwoChest\nclick Player UseItem");
         Assert.Contains("PlayerText: This chest appears locked with a strange contraption.", output);
         Assert.Contains("anim: PassCodeTwoChest Open True\nsound: PassCodeTwoChest 1", output);
-        Assert.Contains(found, output);
+        Assert.Contains("PlayerText: I Found some flint. This should be useful to light a lantern.", output);
+        Assert.Equal(!pressCode, output.Contains("PlayerText: It appears that I may have broken the lock mechanism."));
     }
 
     [Theory]
-    [InlineData(false, "PlayerText: I Found a wick. This should work perfectly for an old lantern.")]
-    [InlineData(true, "PlayerText: It appears that I may have broken the lock mechanism.")]
-    public void PianoChestOpensWithTheMusicBoxTuneOrAfterTwentyNineNotes(bool cheat, string found) {
+    [InlineData(0, true)]
+    [InlineData(24, true)]
+    [InlineData(29, false)]
+    public void PianoChestOpensWithTheMusicBoxTuneOrAfterTwentyNineNotes(int wrongNotes, bool playTune) {
         using Game game = new Game();
         string output = game.Play(NewGame + "enter LakeHouse\nclick Player UseItem\nenter MusicBox\nclick Player UseItem\nwait 6");
         Assert.Contains("anim: MusicBox PlayTune", output);
         Assert.Contains("anim: MusicBox StopTune", output);
         int[] tune = Regex.Matches(output, "sound: Piano ([0-3])").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
         Assert.Equal(5, tune.Length);
-        IEnumerable<int> notes = cheat ? Enumerable.Repeat((tune[0] + 1) % 4, 29) : tune;
+        IEnumerable<int> notes = Enumerable.Repeat((tune[0] + 1) % 4, wrongNotes).Concat(playTune ? tune : new int[0]);
         output = game.Play("enter Piano\nclick Player UseItem\nshow NoteButtonA\n"
             + string.Concat(notes.Select(note => $"click Piano PlayNote{note + 1}\n")) + "enter PassCodeThreeChest\nclick Player UseItem");
         Assert.Equal(new float[] { 1, 1, 1 }, Shown(output, "NoteButtonA")[3..]);
         Assert.Contains("anim: PassCodeThreeChest Open True\nsound: Piano 4", output);
-        Assert.Contains(found, output);
+        Assert.Contains("PlayerText: I Found a wick. This should work perfectly for an old lantern.", output);
+        Assert.Equal(!playTune, output.Contains("PlayerText: It appears that I may have broken the lock mechanism."));
     }
 
     [Fact]

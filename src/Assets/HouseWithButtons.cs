@@ -165,7 +165,7 @@ public class HouseWithButtons : MonoBehaviour {
         attempts++;
         if (EnteredCode.Contains(UnlockComboString) == true || (attempts >= cheat && GameControl.control.PassCodeTwoCorrect == false))
         {
-            if (attempts >= cheat)
+            if (EnteredCode.Contains(UnlockComboString) == false)
             {
                 GameControl.control.PassCodeTwoCheat = true;
                 GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>().HeinrickMsg("It appears that I may have broken the lock mechanism.");

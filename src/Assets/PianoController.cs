@@ -110,7 +110,7 @@ public class PianoController : MonoBehaviour {
         attempts++;
         if (EnteredNotes.Contains(NoteUnlockstring) == true || (attempts >= cheat && GameControl.control.PassCodeThreeCorrect == false))
         {
-            if (attempts >= cheat)
+            if (EnteredNotes.Contains(NoteUnlockstring) == false)
             {
                 GameControl.control.PassCodeThreeCheat = true;
                 GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>().HeinrickMsg("It appears that I may have broken the lock mechanism.");
