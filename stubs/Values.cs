@@ -59,6 +59,8 @@ namespace UnityEngine {
 
     public static class Mathf {
 
+        public const float Deg2Rad = (float)(Math.PI / 180);
+
         public static float Sin(float f) => (float)Math.Sin(f);
 
         public static float Cos(float f) => (float)Math.Cos(f);

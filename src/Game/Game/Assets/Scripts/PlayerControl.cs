@@ -72,7 +72,7 @@ public class PlayerControl : MonoBehaviour {
 			//checks if the lantern is upgraded and allows you to play
 			if (GameControl.control.Lantern ()) {
 				LanternButton.enabled = true;
-				LanternButton.transform.localScale = new Vector3 (1, 1, 1);
+				LanternButton.transform.localScale = Vector3.one;
 				ReturnTexttoDefault ();
 				BossFight = true;
 				StartCoroutine(GraveYardMessage ());
@@ -89,7 +89,7 @@ public class PlayerControl : MonoBehaviour {
     public void NewGameSetup()
     {
         //Changes the visiblity of the Image and pauses game until it is turned off
-        GameObject.Find("IntroImage").transform.localScale = new Vector3(0, 0, 0);
+        GameObject.Find("IntroImage").transform.localScale = Vector3.zero;
         Time.timeScale = 1f;
 		//Starts the coroutine to show a message
 		StartCoroutine(IntroMessage());
@@ -254,7 +254,7 @@ public class PlayerControl : MonoBehaviour {
 					CurrentCollider = collision.name;
 					if (CurrentCollider != "Wife" || WifeDeader)
                     {
-						UseButton.transform.localScale = new Vector3 (1, 1, 1);
+						UseButton.transform.localScale = Vector3.one;
 					}
 					UseButtonb = true;
 				}
@@ -275,7 +275,7 @@ public class PlayerControl : MonoBehaviour {
 			WifeLetterRead ();
 		}
         UseButton.enabled = false;
-        UseButton.transform.localScale = new Vector3(0, 0, 0);
+        UseButton.transform.localScale = Vector3.zero;
         
         if (!GameControl.control.PersistText&&collision.name!="Wife")
         {
@@ -625,7 +625,7 @@ public class PlayerControl : MonoBehaviour {
 	public void WifeDeaderThanHell()
 	{
 		//Puts out the Lantern as a prompt to the final puzzle.
-		GameObject.Find ("LampButton").GetComponent<Button> ().transform.localScale = new Vector3 (0, 0, 0);
+		GameObject.Find ("LampButton").GetComponent<Button> ().transform.localScale = Vector3.zero;
 		GameObject.FindGameObjectWithTag ("Lantern").GetComponent<MeshRenderer> ().enabled = false;
 		GameObject.FindGameObjectWithTag ("LanternLight").GetComponent<Light>().enabled = false;
 		GameObject.FindGameObjectWithTag ("LanternLight").GetComponent<Light>().GetComponent<Collider> ().enabled = false;
@@ -805,9 +805,9 @@ public class PlayerControl : MonoBehaviour {
 		if (StepButton || Input.GetKeyDown ("space") && !Dead) {
 			StepButton = false;
 			destination = new Vector3 (
-				Mathf.Sin (0.0174532925f * this.transform.eulerAngles.y), 
+				Mathf.Sin (Mathf.Deg2Rad * this.transform.eulerAngles.y), 
 				0f, 
-				Mathf.Cos (0.0174532925f * this.transform.eulerAngles.y)
+				Mathf.Cos (Mathf.Deg2Rad * this.transform.eulerAngles.y)
 			);
 			if (timeLeft > 0.14 && !Indoors) {
 				moveSpeed = 15.5f;
@@ -879,9 +879,9 @@ public class PlayerControl : MonoBehaviour {
                 if (StepButton)
                 {
                     destination = new Vector3(
-                        Mathf.Sin(0.0174532925f * this.transform.eulerAngles.y),
+                        Mathf.Sin(Mathf.Deg2Rad * this.transform.eulerAngles.y),
                         0f,
-                        Mathf.Cos(0.0174532925f * this.transform.eulerAngles.y)
+                        Mathf.Cos(Mathf.Deg2Rad * this.transform.eulerAngles.y)
                     );
                     controller.Move(destination * Time.deltaTime * moveSpeed);
                 
