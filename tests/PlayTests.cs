@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's jobs, played through the example from MainMenu.
+/// The game played through the example from MainMenu, as a player would.
 /// </summary>
-public class JobTests {
+public class PlayTests {
 
     const string NewGame = "click MainMenu NewGame\nclick Player NewGameSetup\n";
 
